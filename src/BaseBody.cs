@@ -48,13 +48,12 @@ public class BaseBody : MonoBehaviour
     }
     public void repairPart(int healthRepair){
        
-        // When the repair would overshoot, hp is capped at baseHp and the repair amount is still
-        // added afterwards.
+        // When the repair would overshoot, hp is capped at baseHp.
         if(hp+healthRepair > baseHp) {
             hp= baseHp;
             statePart= StatePart.Healty;
         }
-        hp += healthRepair;
+        else hp += healthRepair;
         if(statePart == StatePart.Broken)statePart = StatePart.Damaged;
         
     }

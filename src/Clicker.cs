@@ -16,13 +16,16 @@ public class Clicker : MonoBehaviour
      private void OnEnable() {
         count =0;
     }
+    public void OnClick()
+    {
+        count++;
+    }
 
   IEnumerator health(){
      yield return new WaitForSeconds(5);
      
         int indexHealth = Random.Range(1,5);
-        // Integer division means fewer than 100 clicks produces a heal of 0.
-        ManageStein.stein1[indexHealth].health(count /100);
+        ManageStein.stein1[indexHealth].health(count /100f);
         print("Index"+ indexHealth);
     
      

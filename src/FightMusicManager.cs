@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Each enable plays the next clip; clips needs an entry for every enable.
+/// Each enable plays the next clip, starting again after the last.
 /// </summary>
 public class FightMusicManager : MonoBehaviour
 {
@@ -12,6 +12,6 @@ public class FightMusicManager : MonoBehaviour
     private void OnEnable()
     {
         audio.PlayOneShot(clips[index]);
-        index++;
+        index = (index + 1) % clips.Length;
     }
 }

@@ -9,8 +9,7 @@ public class ManageStein : MonoBehaviour
 {
     public Transform builder1,builder2;
     /// <summary>
-    /// Static so the mini-games can heal player one's parts; it is never cleared, so reloading the
-    /// scene appends duplicates.
+    /// Static so the mini-games can heal player one's parts; it is cleared when the fight starts.
     /// </summary>
     public static List<BaseBody> stein1 = new List<BaseBody>();
     public List<BaseBody> stein2 = new List<BaseBody>();
@@ -21,6 +20,7 @@ public class ManageStein : MonoBehaviour
 
 
     private void Start() {
+        stein1.Clear();
          for (int i = 0; i < builder1.transform.childCount; i++)
         {
             stein1.Add(builder1.GetChild(i).GetComponent<BaseBody>());

@@ -27,8 +27,7 @@ public class Smasher : MonoBehaviour
      IEnumerator health(){
      yield return new WaitForSeconds(5);    
      int indexHealth = Random.Range(1,5);
-        // Integer division: under 50 kills the heal is 0.
-        ManageStein.stein1[indexHealth].health(killedWorms /50);
+        ManageStein.stein1[indexHealth].health(killedWorms /50f);
         print("Index"+ indexHealth);  
   }
 }

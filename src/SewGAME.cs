@@ -44,8 +44,7 @@ public class SewGAME : MonoBehaviour
     private void RandomActivateUp()
     {
         if(LastIndexUp <0)return;
-        // The exclusive upper bound means the last remaining entry is never chosen directly.
-        int index = Random.Range(0,LastIndexUp);
+        int index = Random.Range(0,LastIndexUp+1);
         upPoints[index].SetActive(true);
         upPoints[index] = upPoints[LastIndexUp];
         LastIndexUp--;
@@ -54,7 +53,7 @@ public class SewGAME : MonoBehaviour
      private void RandomActiveDown()
     {
         if(lastIndexDown <0)return;
-        int index = Random.Range(0,lastIndexDown);
+        int index = Random.Range(0,lastIndexDown+1);
         downPoints[index].SetActive(true);
         downPoints[index] = downPoints[lastIndexDown];
         lastIndexDown--;
@@ -107,8 +106,7 @@ public class SewGAME : MonoBehaviour
     public void health(){
         
         int index = Random.Range(1,5);
-        // Integer division: below 100 points the heal is 0.
-        ManageStein.stein1[index].health(healthPoints/100);
+        ManageStein.stein1[index].health(healthPoints/100f);
         print("Index"+ index);
     }
     
