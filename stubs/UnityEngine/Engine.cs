@@ -63,9 +63,11 @@ namespace UnityEngine
             if (c is not MonoBehaviour) return;
             var key = (c.GetType(), message);
             if (!messages.TryGetValue(key, out var m))
+            {
                 for (var t = c.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
                     m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-            messages[key] = m;
+                messages[key] = m;
+            }
             try { m?.Invoke(c, null); }
             catch (TargetInvocationException e) { Log(e.InnerException); }
         }
