@@ -82,7 +82,7 @@ namespace UnityEngine
                 c.awoken = true;
                 Send(c, "Awake");
             }
-            if (c is Behaviour b && b.enabled && !c.on && !c.destroyed && c.go.activeInHierarchy)
+            if (c is Behaviour b && b.enabled && !c.on && c.go.activeInHierarchy)
             {
                 c.on = true;
                 Send(c, "OnEnable");
