@@ -43,7 +43,7 @@ public class AdminGameFight : MonoBehaviour
         animator.SetBool("Games",false);
         fight = true;
         showTimer = timerRound;
-        // Nesting the coroutine makes the cycle repeat for as long as this object runs coroutines.
-        yield return changeStates();
+        // Starting it again makes the cycle repeat for as long as this object runs coroutines.
+        StartCoroutine(changeStates());
     }
 }

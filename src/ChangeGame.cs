@@ -46,6 +46,6 @@ public class ChangeGame : MonoBehaviour
         randomNext[actualIndex].SetActive(false);
         actualIndex = nextIndex;
         randomNext[actualIndex].SetActive(true);
-        yield return nextGame();
+        StartCoroutine(nextGame());
     }
 }

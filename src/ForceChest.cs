@@ -21,7 +21,7 @@ public class ForceChest : MonoBehaviour
         yield return new WaitForSeconds(1);
         rb.AddForce(dir2 * force);
         print("Calls");
-        yield return manualUpdate();
+        StartCoroutine(manualUpdate());
     }
 
 }

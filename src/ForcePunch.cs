@@ -29,7 +29,7 @@ public class ForcePunch : MonoBehaviour
         yield return new WaitForSeconds(timerCicle);
         // Sin over 0..1 scales the push to between 0 and about 0.84 of force.
         if(enabled)rb.AddForce(dir * force * Mathf.Sin(Random.Range(0f,1f)));
-        yield return manualUpdate();
+        StartCoroutine(manualUpdate());
     }
 
 }

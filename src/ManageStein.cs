@@ -83,6 +83,6 @@ public class ManageStein : MonoBehaviour
         calculateDmg(stein2,2);
         makeDmg(1);
         makeDmg(2);
-        yield return manualUpdate();
+        StartCoroutine(manualUpdate());
     }
 }

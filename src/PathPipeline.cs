@@ -41,7 +41,7 @@ public class PathPipeline : MonoBehaviour
     IEnumerator manualUpdate(){
         yield return new WaitForSeconds(.3f);
          checkVictory();
-        yield return manualUpdate();
+        StartCoroutine(manualUpdate());
     }
 
 }
