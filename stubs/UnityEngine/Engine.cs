@@ -115,8 +115,7 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var r = new Coroutine { owner = owner, life = owner.life };
-            r.stack.Push(routine);
+            var r = new Coroutine { owner = owner, life = owner.life, routine = routine };
             Run(r);
             return r;
         }
@@ -128,36 +127,23 @@ namespace UnityEngine
             foreach (var r in ready) Run(r);
         }
 
-        // Nested routines live on the coroutine's own stack, so endless nesting never deepens the call stack.
         static void Run(Coroutine r)
         {
-            while (r.owner.life == r.life && r.stack.Count > 0)
+            if (r.owner.life != r.life) return;
+            var e = r.routine;
+            try
             {
-                var e = r.stack.Peek();
-                try
-                {
-                    if (!e.MoveNext())
-                    {
-                        r.stack.Pop();
-                        continue;
-                    }
-                }
-                catch (Exception x)
-                {
-                    Log(x);
-                    return;
-                }
-                if (e.Current is IEnumerator inner)
-                {
-                    r.stack.Push(inner);
-                    continue;
-                }
-                r.frame = frame;
-                r.endOfFrame = e.Current is WaitForEndOfFrame;
-                r.due = now + (e.Current is WaitForSeconds w ? w.seconds : 0);
-                routines.Add(r);
+                if (!e.MoveNext()) return;
+            }
+            catch (Exception x)
+            {
+                Log(x);
                 return;
             }
+            r.frame = frame;
+            r.endOfFrame = e.Current is WaitForEndOfFrame;
+            r.due = now + (e.Current is WaitForSeconds w ? w.seconds : 0);
+            routines.Add(r);
         }
 
         internal static void Destroy(GameObject go, float t) => doomed.Add((go, now + t));

@@ -202,7 +202,7 @@ namespace UnityEngine
         internal int life, frame;
         internal double due;
         internal bool endOfFrame;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
     }
 
     public sealed class WaitForSeconds
