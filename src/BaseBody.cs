@@ -58,7 +58,7 @@ public class BaseBody : MonoBehaviour
         
     }
     public void activateMiniGame(){
-         GameObject mini =Instantiate(miniGame,miniGame.transform.position,miniGame.transform.rotation);
+         Instantiate(miniGame,miniGame.transform.position,miniGame.transform.rotation);
     }
     public void health(float porcentage)
     {
