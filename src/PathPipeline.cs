@@ -24,9 +24,7 @@ public class PathPipeline : MonoBehaviour
         {   if(correctPath[i].possibilities.Count>0)
             {
                 print(correctPath[i]+ "correct state " +i+ "   "+ pieces[i].state);
-                bool Real = false;
-                if(correctPath[i].possibilities.Exists(x => x == pieces[i].state)) Real = true;
-                if(!Real )return;
+                if(!correctPath[i].possibilities.Exists(x => x == pieces[i].state)) return;
             }
             
         }
