@@ -10,7 +10,7 @@ public class SewGAME : MonoBehaviour
     public Transform parentUpPoints,parentDownPoints;
     public GameObject[] upPoints,downPoints;
     private int lastIndexDown;
-    private int LastIndexUp;
+    private int lastIndexUp;
 
     public LineRenderer line;
     private int vertex=0;
@@ -32,7 +32,7 @@ public class SewGAME : MonoBehaviour
             downPoints[i] =parentDownPoints.GetChild(i).gameObject;
         }
         lastIndexDown = downPoints.Length - 1;
-        LastIndexUp = upPoints.Length -1;
+        lastIndexUp = upPoints.Length -1;
         RandomActivateUp();
 
     }
@@ -43,14 +43,14 @@ public class SewGAME : MonoBehaviour
     /// </summary>
     private void RandomActivateUp()
     {
-        if(LastIndexUp <0)return;
-        int index = Random.Range(0,LastIndexUp+1);
+        if(lastIndexUp <0)return;
+        int index = Random.Range(0,lastIndexUp+1);
         upPoints[index].SetActive(true);
-        upPoints[index] = upPoints[LastIndexUp];
-        LastIndexUp--;
+        upPoints[index] = upPoints[lastIndexUp];
+        lastIndexUp--;
         healthPoints++;
     }    
-     private void RandomActiveDown()
+     private void RandomActivateDown()
     {
         if(lastIndexDown <0)return;
         int index = Random.Range(0,lastIndexDown+1);
@@ -82,7 +82,7 @@ public class SewGAME : MonoBehaviour
                         if(hit.transform.tag == "Up"){
                             actualUp = hit.transform;
                             hit.collider.enabled =false;
-                            RandomActiveDown();
+                            RandomActivateDown();
                         }  
                         if(actualUp != null && actualDown !=null)
                         {
